@@ -10,10 +10,8 @@ using System.Reflection.Emit;
 using System.Threading;
 
 using RaltaLia.AcqInterfaces;
-using RaltaLia.ExpAcqInterfaces;
 using RaltaLia.Localization;
 using RaltaLia.Acq;
-using RaltaLia.ACQ.Virtual;
 using RaltaLia.LVDacEms.LVEmsCommon;
 using RaltaLia.Windows.Forms;
 using System.Runtime.Serialization.Formatters;

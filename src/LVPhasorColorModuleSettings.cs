@@ -127,8 +127,8 @@ namespace RaltaLia.Instruments.LVPhasor
             I2 = 5,
             I3 = 6,
             I4 = 7,
-            Background = 8,
-            Graphe = 9
+            LabelPhasor = 8,
+            BackgroundPhasor = 9
         }
     }
 }

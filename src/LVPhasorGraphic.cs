@@ -30,6 +30,7 @@ namespace RaltaLia.Instruments.LVPhasor
 		LVGraphicPanel graphicPanel=new LVGraphicPanel();
 
 		private LVLanguagePropertyProvider	languageProvider;
+		private HelpProvider mHelpProvider=new HelpProvider();
 
 		// Data: amplitude (V or A), angle (deg), frequency (Hz) associated with the phasors
 		private double[] amplitudes = new double[nbphaseur];

@@ -46,7 +46,7 @@ namespace RaltaLia.Instruments.LVPhasor
 
         public int Initialize()
         {
-             Controls.Add(new LVPhasorModuleForm(mParentWindow));
+             Controls.Add(moduleForm = new LVPhasorModuleForm(mParentWindow));
              return 0;
         }
 
@@ -66,6 +66,11 @@ namespace RaltaLia.Instruments.LVPhasor
         public LVPhasorColorModuleSettings ColorSettings
         {
             get { return colorSettings; }
+        }
+
+        public LVPhasorModuleForm ModuleForm
+        {
+            get { return moduleForm; }
         }
 
         public LVPhasorSettingsPanel SettingsPanel
