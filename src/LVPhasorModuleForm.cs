@@ -174,10 +174,15 @@ namespace RaltaLia.Instruments.LVPhasor
         /// </summary>
         private void OnPrintPage(object sender, PrintPageEventArgs e)
         {
-            // room for the 13 rows of 33 px that PrintData lays out
-            int side = Math.Min(e.MarginBounds.Width, e.MarginBounds.Height - 450);
+            // In points: Mono places printed text in points whatever the page unit, so the lines
+            // take the same unit. The margins come in hundredths of an inch.
+            e.Graphics.PageUnit = GraphicsUnit.Point;
+            Rectangle margins = new Rectangle(e.MarginBounds.X * 72 / 100, e.MarginBounds.Y * 72 / 100,
+                e.MarginBounds.Width * 72 / 100, e.MarginBounds.Height * 72 / 100);
+            // room below for the 13 rows of 33 units that PrintData lays out
+            int side = Math.Min(margins.Width, margins.Bottom - 450);
             phasorGraphic.Print(e.Graphics, new Size(side, side));
-            phasorGraphic.PrintData(e.Graphics, new Point(e.MarginBounds.Left, side));
+            phasorGraphic.PrintData(e.Graphics, new Point(margins.Left, side));
         }
 
         private void InitializeComponent()

@@ -72,12 +72,6 @@ namespace LVPhasorHost
             instrumentProcess.StartInfo.Arguments = string.Format("\"{0}\" tcp://localhost:{1}/HostFactory.rem 0 {2} {3}",
                 Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LVPhasor.exe"), hostPort, index, instrumentPort);
             instrumentProcess.StartInfo.UseShellExecute = false;
-            instrumentProcess.EnableRaisingEvents = true;
-            instrumentProcess.Exited += delegate
-            {
-                Console.WriteLine("Instrument exited");
-                Environment.Exit(0);
-            };
             instrumentProcess.Start();
 
             HostEvents events = new HostEvents();
@@ -91,8 +85,12 @@ namespace LVPhasorHost
             window.SetConnectionState("DAI-" + index, LVEmsGlobal.ConnectionState.Connected);
             Console.WriteLine("Connected DAI-" + index);
 
-            RunCommands(window);
+            // the commands stop with the instrument, whether a command or its window closed it
+            Thread commands = new Thread(delegate () { RunCommands(window); });
+            commands.IsBackground = true;
+            commands.Start();
             instrumentProcess.WaitForExit();
+            Console.WriteLine("Instrument exited");
             return 0;
         }
 
