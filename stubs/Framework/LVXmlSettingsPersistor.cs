@@ -8,16 +8,22 @@ using System.Xml;
 namespace RaltaLia
 {
     /// <summary>
-    /// Keeps a set of settings in NAME.xml beside the program: each value under its setting's
-    /// id, written as text by its type's converter and read back into that same type.
+    /// Keeps a set of settings in NAME.xml beside the program that defines them: each value
+    /// under its setting's id, written as text by its type's converter and read back into
+    /// that same type.
     /// </summary>
     public class LVXmlSettingsPersistor
     {
-        private string mFileName;
+        private string mName;
 
         public LVXmlSettingsPersistor(string name)
         {
-            mFileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name + ".xml");
+            mName = name;
+        }
+
+        private string FileName(LVCommonSettings settings)
+        {
+            return Path.Combine(Path.GetDirectoryName(settings.GetType().Assembly.Location), mName + ".xml");
         }
 
         /// <summary>
@@ -26,12 +32,12 @@ namespace RaltaLia
         /// </summary>
         internal void Load(LVCommonSettings settings)
         {
-            if (!File.Exists(mFileName))
+            if (!File.Exists(FileName(settings)))
             {
                 return;
             }
             XmlDocument document = new XmlDocument();
-            document.Load(mFileName);
+            document.Load(FileName(settings));
             foreach (LVSetting setting in settings.All)
             {
                 XmlElement element = (XmlElement)document.DocumentElement.SelectSingleNode("Setting[@Id='" + setting.Id + "']");
@@ -54,7 +60,7 @@ namespace RaltaLia
                 element.InnerText = TypeDescriptor.GetConverter(setting.Type).ConvertToInvariantString(setting.Value);
                 document.DocumentElement.AppendChild(element);
             }
-            document.Save(mFileName);
+            document.Save(FileName(settings));
         }
     }
 }

@@ -75,7 +75,7 @@ namespace LVPhasorHost
             instrumentProcess.Start();
 
             HostEvents events = new HostEvents();
-            IFactory factory = Connect(instrumentPort, events);
+            IFactory factory = Connect(instrumentPort, events.OnLoaded, events.OnClosing, events.OnSavingState);
             if (!events.Loaded.WaitOne(TimeSpan.FromSeconds(60)))
             {
                 Console.Error.WriteLine("The instrument did not load");
@@ -112,7 +112,8 @@ namespace LVPhasorHost
         /// Reaches the instrument's factory as soon as it serves, and subscribes its events
         /// before its window loads.
         /// </summary>
-        public static IFactory Connect(int instrumentPort, HostEvents events)
+        public static IFactory Connect(int instrumentPort, InstrumentLoadedHandler loaded, InstrumentClosingHandler closing,
+                                       InstrumentSavingStateHandler savingState)
         {
             string url = "tcp://localhost:" + instrumentPort + "/LVPhasorFactory.rem";
             IFactory factory = (IFactory)Activator.GetObject(typeof(IFactory), url);
@@ -122,9 +123,9 @@ namespace LVPhasorHost
                 try
                 {
                     IInstrument instrument = (IInstrument)factory.CreateInstance(typeof(IInstrument), null);
-                    instrument.Loaded += new InstrumentLoadedHandler(events.OnLoaded);
-                    instrument.Closing += new InstrumentClosingHandler(events.OnClosing);
-                    ((ISavingStateInstrument)instrument).SavingState += new InstrumentSavingStateHandler(events.OnSavingState);
+                    instrument.Loaded += loaded;
+                    instrument.Closing += closing;
+                    ((ISavingStateInstrument)instrument).SavingState += savingState;
                     return factory;
                 }
                 catch (Exception e)
