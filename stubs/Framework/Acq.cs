@@ -47,7 +47,8 @@ namespace RaltaLia.Acq
     }
 
     /// <summary>
-    /// Sent to the host; the instrument itself stays in its process, its instance index goes.
+    /// Sent to the host; the instrument itself stays in its process, its instance index goes
+    /// (-1 where none was given).
     /// </summary>
     [Serializable]
     public class LVInstrumentEventArgs : EventArgs
@@ -55,6 +56,7 @@ namespace RaltaLia.Acq
         private int mIndex;
 
         public LVInstrumentEventArgs(object instrument)
+            : this(instrument, -1)
         {
         }
 
