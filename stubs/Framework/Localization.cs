@@ -62,7 +62,7 @@ namespace RaltaLia.Localization
         public static void SetLanguage(string language)
         {
             Thread.CurrentThread.CurrentUICulture = new CultureInfo(language);
-            foreach (object container in new ArrayList(sProviders.Keys))
+            foreach (object container in sProviders.Keys)
             {
                 LVSettingsPanel panel = container as LVSettingsPanel;
                 if (panel != null)
