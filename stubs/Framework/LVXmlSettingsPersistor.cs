@@ -32,12 +32,13 @@ namespace RaltaLia
         /// </summary>
         internal void Load(LVCommonSettings settings)
         {
-            if (!File.Exists(FileName(settings)))
+            string fileName = FileName(settings);
+            if (!File.Exists(fileName))
             {
                 return;
             }
             XmlDocument document = new XmlDocument();
-            document.Load(FileName(settings));
+            document.Load(fileName);
             foreach (LVSetting setting in settings.All)
             {
                 XmlElement element = (XmlElement)document.DocumentElement.SelectSingleNode("Setting[@Id='" + setting.Id + "']");

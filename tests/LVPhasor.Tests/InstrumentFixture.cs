@@ -160,10 +160,7 @@ namespace LVPhasor.Tests
         /// </summary>
         public string[] Rows(LVSettingsPanel panel)
         {
-            return OnUi(delegate {
-                return TypeDescriptor.GetProperties(Grid(panel).SelectedObject).Cast<PropertyDescriptor>()
-                    .Select(row => row.Category.Trim() + "/" + row.DisplayName).ToArray();
-            });
+            return OnUi(delegate { return RowsOf(Grid(panel).SelectedObject).Select(RowName).ToArray(); });
         }
 
         /// <summary>
@@ -173,8 +170,7 @@ namespace LVPhasor.Tests
         {
             OnUi(delegate {
                 object bag = Grid(panel).SelectedObject;
-                TypeDescriptor.GetProperties(bag).Cast<PropertyDescriptor>()
-                    .Single(candidate => candidate.Category.Trim() + "/" + candidate.DisplayName == row).SetValue(bag, value);
+                RowsOf(bag).Single(candidate => RowName(candidate) == row).SetValue(bag, value);
             });
         }
 
@@ -182,9 +178,18 @@ namespace LVPhasor.Tests
         {
             return OnUi(delegate {
                 object bag = Grid(panel).SelectedObject;
-                return TypeDescriptor.GetProperties(bag).Cast<PropertyDescriptor>()
-                    .Single(candidate => candidate.Category.Trim() + "/" + candidate.DisplayName == row).GetValue(bag);
+                return RowsOf(bag).Single(candidate => RowName(candidate) == row).GetValue(bag);
             });
+        }
+
+        private static PropertyDescriptor[] RowsOf(object bag)
+        {
+            return TypeDescriptor.GetProperties(bag).Cast<PropertyDescriptor>().ToArray();
+        }
+
+        private static string RowName(PropertyDescriptor row)
+        {
+            return row.Category.Trim() + "/" + row.DisplayName;
         }
 
         private static PropertyGrid Grid(LVSettingsPanel panel)
