@@ -56,11 +56,13 @@ namespace RaltaLia.Localization
         }
 
         /// <summary>
-        /// Sets the UI culture of the calling thread and re-translates each registered
-        /// container.
+        /// Sets the UI culture of the calling thread, and the default one that later calls keep
+        /// (a thread's own culture does not outlast a call marshalled by Invoke), and
+        /// re-translates each registered container.
         /// </summary>
         public static void SetLanguage(string language)
         {
+            CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo(language);
             Thread.CurrentThread.CurrentUICulture = new CultureInfo(language);
             foreach (object container in sProviders.Keys)
             {
