@@ -65,10 +65,6 @@ namespace RaltaLia.Instruments.LVPhasor
         /// </summary>
         public override void Dispose()
         {
-            if (mInstrumentClosingEvt != null)
-            {
-                mInstrumentClosingEvt(new LVInstrumentEventArgs(this));
-            }
             // unregister the handler
             mMainForm.Closed -= new EventHandler(OnMainFormClosing);
             mMainForm.Load -= new EventHandler(OnMainFormLoading);

@@ -88,11 +88,11 @@ namespace RaltaLia.Instruments.LVPhasor
 		/// </summary>
 		public LVPhasorGraphic():base()
 		{
-			LVLanguage.LanguagePropertyProviderHashtable.Add(this, languageProvider);
 			//
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();			
+			LVLanguage.LanguagePropertyProviderHashtable.Add(this, languageProvider);
 			InitializeGraphic();			
 		}
 

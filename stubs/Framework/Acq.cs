@@ -47,18 +47,12 @@ namespace RaltaLia.Acq
     }
 
     /// <summary>
-    /// Sent to the host; the instrument itself stays in its process, its instance index goes
-    /// (-1 where none was given).
+    /// Sent to the host; the instrument itself stays in its process, its instance index goes.
     /// </summary>
     [Serializable]
     public class LVInstrumentEventArgs : EventArgs
     {
         private int mIndex;
-
-        public LVInstrumentEventArgs(object instrument)
-            : this(instrument, -1)
-        {
-        }
 
         public LVInstrumentEventArgs(object instrument, int index)
         {

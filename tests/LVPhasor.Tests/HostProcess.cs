@@ -41,6 +41,11 @@ namespace LVPhasor.Tests
             InstrumentFixture.WaitUntil(() => lines.Contains(line), () => line + " among " + string.Join(" | ", lines.ToArray()));
         }
 
+        public string[] Lines
+        {
+            get { return (string[])lines.ToArray(typeof(string)); }
+        }
+
         public void Send(string command)
         {
             process.StandardInput.WriteLine(command);
