@@ -104,7 +104,7 @@ namespace LVPhasorHost
             properties["port"] = port;
             properties["rejectRemoteRequests"] = true;
             BinaryServerFormatterSinkProvider serverSink = new BinaryServerFormatterSinkProvider();
-            serverSink.TypeFilterLevel = TypeFilterLevel.Full;
+            serverSink.TypeFilterLevel = TypeFilterLevel.Low;
             ChannelServices.RegisterChannel(new TcpChannel(properties, new BinaryClientFormatterSinkProvider(), serverSink), false);
         }
 
