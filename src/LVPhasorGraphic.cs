@@ -116,7 +116,7 @@ namespace RaltaLia.Instruments.LVPhasor
 		{
 			// Initialize must run after construction, and only once, because every call adds
 			// another set of handlers to the same settings.
-			LVPhasorModule modPhasor=(LVPhasorModule)LVPhasor.GetApp().Module;
+			LVPhasorModule modPhasor=LVPhasor.GetApp().Module;
 
 			modPhasor.Settings[(int)LVPhasorModuleSettings.Setting.Phasor1].SettingChanged +=new EventHandler (OnSettingsChanged);
 			modPhasor.Settings[(int)LVPhasorModuleSettings.Setting.Phasor2].SettingChanged +=new EventHandler (OnSettingsChanged);
@@ -134,15 +134,15 @@ namespace RaltaLia.Instruments.LVPhasor
 			// assignment fires ChangeColors and pushes the defaults into couleurs, the panel and
 			// the labels.
 			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.E1].SettingChanged +=new EventHandler(ChangeColors);
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.E2].SettingChanged +=new EventHandler(ChangeColors);
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.E3].SettingChanged +=new EventHandler(ChangeColors);
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.E4].SettingChanged +=new EventHandler(ChangeColors);
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.I1].SettingChanged +=new EventHandler(ChangeColors);
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.I2].SettingChanged +=new EventHandler(ChangeColors);
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.I3].SettingChanged +=new EventHandler(ChangeColors);
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.I4].SettingChanged +=new EventHandler(ChangeColors);
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.BackgroundPhasor].SettingChanged +=new EventHandler(ChangeColors);
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.LabelPhasor].SettingChanged +=new EventHandler(ChangeColors);
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.E2].SettingChanged +=new EventHandler(ChangeColors);
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.E3].SettingChanged +=new EventHandler(ChangeColors);
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.E4].SettingChanged +=new EventHandler(ChangeColors);
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.I1].SettingChanged +=new EventHandler(ChangeColors);
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.I2].SettingChanged +=new EventHandler(ChangeColors);
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.I3].SettingChanged +=new EventHandler(ChangeColors);
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.I4].SettingChanged +=new EventHandler(ChangeColors);
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.BackgroundPhasor].SettingChanged +=new EventHandler(ChangeColors);
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.LabelPhasor].SettingChanged +=new EventHandler(ChangeColors);
 
 			// Index order is E1..E4 then I1..I4, the same order used by amplitudes, angles,
 			// frequencies and the table labels.
@@ -156,15 +156,15 @@ namespace RaltaLia.Instruments.LVPhasor
 			couleurs[7]=Color.Goldenrod;
 
 			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.E1].Value=couleurs[0];
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.E2].Value=couleurs[1];
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.E3].Value=couleurs[2];
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.E4].Value=couleurs[3];
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.I1].Value=couleurs[4];
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.I2].Value=couleurs[5];
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.I3].Value=couleurs[6];
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.I4].Value=couleurs[7];
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.LabelPhasor].Value=Color.ForestGreen;
-			((LVCommonSettings)modPhasor.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.BackgroundPhasor].Value=Color.Black;
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.E2].Value=couleurs[1];
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.E3].Value=couleurs[2];
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.E4].Value=couleurs[3];
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.I1].Value=couleurs[4];
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.I2].Value=couleurs[5];
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.I3].Value=couleurs[6];
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.I4].Value=couleurs[7];
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.LabelPhasor].Value=Color.ForestGreen;
+			modPhasor.ColorSettings[LVPhasorColorModuleSettings.Setting.BackgroundPhasor].Value=Color.Black;
 		}
 
 			/// <summary>
@@ -175,7 +175,7 @@ namespace RaltaLia.Instruments.LVPhasor
 				// data must hold at least nbphaseur entries, each a float[] of amplitude, angle
 				// and frequency in that order; a shorter list or a different element type throws
 				// here.
-				LVPhasorModule modPhasor=(LVPhasorModule)LVPhasor.GetApp().Module;
+				LVPhasorModule modPhasor=LVPhasor.GetApp().Module;
 				LVCommonSettings settings=LVPhasor.GetApp().Module.Settings;
 
 				int refPhasor=(int)LVPhasorModuleSettings.Setting.RefPhasor;
@@ -274,7 +274,7 @@ namespace RaltaLia.Instruments.LVPhasor
 				Font fonte=new System.Drawing.Font("Microsoft Sans Serif",12f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 				Pen blackPen=new Pen(Color.Black);
 
-				LVPhasorModule modPhasor=(LVPhasorModule)LVPhasor.GetApp().Module;
+				LVPhasorModule modPhasor=LVPhasor.GetApp().Module;
 				LVCommonSettings settings=LVPhasor.GetApp().Module.Settings;
 
 				g.DrawString(Instruments.LVPhasor.Resources.Translation.Strings.LKEY_440 + LVDescGetter.GetTranslateDesc((LVPhasorSettings.VoltDiv)modPhasor.Settings[(int)LVPhasorModuleSettings.Setting.VoltDiv].Value), font, solidbrush, (float)x2+25, (float)y2+0.5f*y);
@@ -996,7 +996,7 @@ namespace RaltaLia.Instruments.LVPhasor
 			/// </summary>
 			private void OnSettingsChanged (object sender, EventArgs e) 
 			{
-				LVPhasorModule modPhasor=(LVPhasorModule)LVPhasor.GetApp().Module;
+				LVPhasorModule modPhasor=LVPhasor.GetApp().Module;
 				LVCommonSettings settings=LVPhasor.GetApp().Module.Settings;
 				
 
@@ -1281,7 +1281,7 @@ namespace RaltaLia.Instruments.LVPhasor
 				// The previous phasor drawable is removed first so that drawables do not pile up
 				// on each redraw.
 				graphicPanel.RemoveDrawableFromPanel(typeof(LVGraphicPhasor), RaltaLia.Windows.Forms.Orientation.MAIN);
-				graphicPanel.AddDrawableToPanel((LVGraphicDrawable)new LVGraphicPhasor(amplitudes, angles, divisions, couleurs, graph), RaltaLia.Windows.Forms.Orientation.MAIN); 
+				graphicPanel.AddDrawableToPanel(new LVGraphicPhasor(amplitudes, angles, divisions, couleurs, graph), RaltaLia.Windows.Forms.Orientation.MAIN); 
 			}
 
 			private void OnClosing(object sender, FormClosingEventArgs e)
@@ -1303,32 +1303,32 @@ namespace RaltaLia.Instruments.LVPhasor
 						couleurs[0]=(Color)LVPhasor.GetApp().Module.ColorSettings[LVPhasorColorModuleSettings.Setting.E1].Value;
 						break;
 					case (int)LVPhasorColorModuleSettings.Setting.E2:
-						couleurs[1]=(Color)((LVCommonSettings)LVPhasor.GetApp().Module.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.E2].Value;
+						couleurs[1]=(Color)LVPhasor.GetApp().Module.ColorSettings[LVPhasorColorModuleSettings.Setting.E2].Value;
 						break;
 					case (int)LVPhasorColorModuleSettings.Setting.E3:
-						couleurs[2]=(Color)((LVCommonSettings)LVPhasor.GetApp().Module.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.E3].Value;
+						couleurs[2]=(Color)LVPhasor.GetApp().Module.ColorSettings[LVPhasorColorModuleSettings.Setting.E3].Value;
 						break;
 					case (int)LVPhasorColorModuleSettings.Setting.E4:
-						couleurs[3]=(Color)((LVCommonSettings)LVPhasor.GetApp().Module.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.E4].Value;
+						couleurs[3]=(Color)LVPhasor.GetApp().Module.ColorSettings[LVPhasorColorModuleSettings.Setting.E4].Value;
 						break;
 					case (int)LVPhasorColorModuleSettings.Setting.I1:
-						couleurs[4]=(Color)((LVCommonSettings)LVPhasor.GetApp().Module.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.I1].Value;
+						couleurs[4]=(Color)LVPhasor.GetApp().Module.ColorSettings[LVPhasorColorModuleSettings.Setting.I1].Value;
 						break;
 					case (int)LVPhasorColorModuleSettings.Setting.I2:
-						couleurs[5]=(Color)((LVCommonSettings)LVPhasor.GetApp().Module.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.I2].Value;
+						couleurs[5]=(Color)LVPhasor.GetApp().Module.ColorSettings[LVPhasorColorModuleSettings.Setting.I2].Value;
 						break;
 					case (int)LVPhasorColorModuleSettings.Setting.I3:
-						couleurs[6]=(Color)((LVCommonSettings)LVPhasor.GetApp().Module.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.I3].Value;
+						couleurs[6]=(Color)LVPhasor.GetApp().Module.ColorSettings[LVPhasorColorModuleSettings.Setting.I3].Value;
 						break;
 					case (int)LVPhasorColorModuleSettings.Setting.I4:
-						couleurs[7]=(Color)((LVCommonSettings)LVPhasor.GetApp().Module.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.I4].Value;
+						couleurs[7]=(Color)LVPhasor.GetApp().Module.ColorSettings[LVPhasorColorModuleSettings.Setting.I4].Value;
 						break;
 				}
 				// Label and background colours are reread on every colour change, whichever
 				// setting fired.
-				graph=(Color)((LVCommonSettings)LVPhasor.GetApp().Module.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.LabelPhasor].Value;
+				graph=(Color)LVPhasor.GetApp().Module.ColorSettings[LVPhasorColorModuleSettings.Setting.LabelPhasor].Value;
 				Color fond;
-				fond=(Color)((LVCommonSettings)LVPhasor.GetApp().Module.ColorSettings)[(int)LVPhasorColorModuleSettings.Setting.BackgroundPhasor].Value;
+				fond=(Color)LVPhasor.GetApp().Module.ColorSettings[LVPhasorColorModuleSettings.Setting.BackgroundPhasor].Value;
 
 				graphicPanel.MainPanelcolor=fond;
 				graphicPanel.WestPanelcolor=fond;
@@ -1498,32 +1498,32 @@ namespace RaltaLia.Instruments.LVPhasor
 			private void RefreshLabels()
 			{
 				// Défini le contenu et la couleur des labels du panel
-				labelACE1.Text = String.Format("{0:F2}",Math.Round((double)amplitudes[0],2));
-				labelACE2.Text = String.Format("{0:F2}",Math.Round((double)amplitudes[1],2));
-				labelACE3.Text = String.Format("{0:F2}",Math.Round((double)amplitudes[2],2));
-				labelACE4.Text = String.Format("{0:F2}",Math.Round((double)amplitudes[3],2));
-				labelACI1.Text = String.Format("{0:F2}",Math.Round((double)amplitudes[4],2));
-				labelACI2.Text = String.Format("{0:F2}",Math.Round((double)amplitudes[5],2));
-				labelACI3.Text = String.Format("{0:F2}",Math.Round((double)amplitudes[6],2));
-				labelACI4.Text = String.Format("{0:F2}",Math.Round((double)amplitudes[7],2));
+				labelACE1.Text = String.Format("{0:F2}",Math.Round(amplitudes[0],2));
+				labelACE2.Text = String.Format("{0:F2}",Math.Round(amplitudes[1],2));
+				labelACE3.Text = String.Format("{0:F2}",Math.Round(amplitudes[2],2));
+				labelACE4.Text = String.Format("{0:F2}",Math.Round(amplitudes[3],2));
+				labelACI1.Text = String.Format("{0:F2}",Math.Round(amplitudes[4],2));
+				labelACI2.Text = String.Format("{0:F2}",Math.Round(amplitudes[5],2));
+				labelACI3.Text = String.Format("{0:F2}",Math.Round(amplitudes[6],2));
+				labelACI4.Text = String.Format("{0:F2}",Math.Round(amplitudes[7],2));
 
-				labelPhaseE1.Text = String.Format("{0:F2}",Math.Round((double)angles[0],2));
-				labelPhaseE2.Text = String.Format("{0:F2}",Math.Round((double)angles[1],2));
-				labelPhaseE3.Text = String.Format("{0:F2}",Math.Round((double)angles[2],2));
-				labelPhaseE4.Text = String.Format("{0:F2}",Math.Round((double)angles[3],2));
-				labelPhaseI1.Text = String.Format("{0:F2}",Math.Round((double)angles[4],2));
-				labelPhaseI2.Text = String.Format("{0:F2}",Math.Round((double)angles[5],2));
-				labelPhaseI3.Text = String.Format("{0:F2}",Math.Round((double)angles[6],2));
-				labelPhaseI4.Text = String.Format("{0:F2}",Math.Round((double)angles[7],2));
+				labelPhaseE1.Text = String.Format("{0:F2}",Math.Round(angles[0],2));
+				labelPhaseE2.Text = String.Format("{0:F2}",Math.Round(angles[1],2));
+				labelPhaseE3.Text = String.Format("{0:F2}",Math.Round(angles[2],2));
+				labelPhaseE4.Text = String.Format("{0:F2}",Math.Round(angles[3],2));
+				labelPhaseI1.Text = String.Format("{0:F2}",Math.Round(angles[4],2));
+				labelPhaseI2.Text = String.Format("{0:F2}",Math.Round(angles[5],2));
+				labelPhaseI3.Text = String.Format("{0:F2}",Math.Round(angles[6],2));
+				labelPhaseI4.Text = String.Format("{0:F2}",Math.Round(angles[7],2));
 
-				labelFrequencyE1.Text=String.Format("{0:F2}",Math.Round((double)frequencies[0],2));
-				labelFrequencyE2.Text=String.Format("{0:F2}",Math.Round((double)frequencies[1],2));
-				labelFrequencyE3.Text=String.Format("{0:F2}",Math.Round((double)frequencies[2],2));
-				labelFrequencyE4.Text=String.Format("{0:F2}",Math.Round((double)frequencies[3],2));
-				labelFrequencyI1.Text=String.Format("{0:F2}",Math.Round((double)frequencies[4],2));
-				labelFrequencyI2.Text=String.Format("{0:F2}",Math.Round((double)frequencies[5],2));
-				labelFrequencyI3.Text=String.Format("{0:F2}",Math.Round((double)frequencies[6],2));
-				labelFrequencyI4.Text=String.Format("{0:F2}",Math.Round((double)frequencies[7],2));
+				labelFrequencyE1.Text=String.Format("{0:F2}",Math.Round(frequencies[0],2));
+				labelFrequencyE2.Text=String.Format("{0:F2}",Math.Round(frequencies[1],2));
+				labelFrequencyE3.Text=String.Format("{0:F2}",Math.Round(frequencies[2],2));
+				labelFrequencyE4.Text=String.Format("{0:F2}",Math.Round(frequencies[3],2));
+				labelFrequencyI1.Text=String.Format("{0:F2}",Math.Round(frequencies[4],2));
+				labelFrequencyI2.Text=String.Format("{0:F2}",Math.Round(frequencies[5],2));
+				labelFrequencyI3.Text=String.Format("{0:F2}",Math.Round(frequencies[6],2));
+				labelFrequencyI4.Text=String.Format("{0:F2}",Math.Round(frequencies[7],2));
 
 
 				// Each row's text colour follows the colour of its arrow.
