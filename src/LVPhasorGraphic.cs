@@ -180,20 +180,20 @@ namespace RaltaLia.Instruments.LVPhasor
 
 				int refPhasor=(int)LVPhasorModuleSettings.Setting.RefPhasor;
 
-				float[] data_dummy=new float[3];
+				float[] phasorData;
 				
 				//Data catched from ems phasor module
 				for (int index=0; index<nbphaseur;index++)
 				{
-					data_dummy=(float [])data[index];
-					amplitudes[index]=data_dummy[0];
-					angles[index]=data_dummy[1];
-					frequencies[index]=data_dummy[2];
+					phasorData=(float [])data[index];
+					amplitudes[index]=phasorData[0];
+					angles[index]=phasorData[1];
+					frequencies[index]=phasorData[2];
 				}
 
 				// Maps a phasor index (0..7) to its on/off setting id so the reference index can
 				// look up its own switch.
-				int[] module9063Setting=new int[8];
+				int[] module9063Setting=new int[nbphaseur];
 				module9063Setting[0]=(int)LVPhasorModuleSettings.Setting.Phasor1;
 				module9063Setting[1]=(int)LVPhasorModuleSettings.Setting.Phasor2;
 				module9063Setting[2]=(int)LVPhasorModuleSettings.Setting.Phasor3;
@@ -218,7 +218,7 @@ namespace RaltaLia.Instruments.LVPhasor
 			    //Determination of the reference angle
 				double referenceAngle= angles[reference];
 
-				double delphi_dummy;
+				double phaseDifference;
 
 				//Phasors phase readjusting with the reference angle
 				for (int index=0; index<nbphaseur;index++)
@@ -226,17 +226,17 @@ namespace RaltaLia.Instruments.LVPhasor
 					// Wraps each difference into -180..180. Example: angle 170 with reference -170
 					// gives 340, which becomes -20. A single correction is enough while the raw
 					// angles stay within -180..180.
-					delphi_dummy=angles[index]-referenceAngle;
-					if (delphi_dummy>180)
+					phaseDifference=angles[index]-referenceAngle;
+					if (phaseDifference>180)
 					{
-						delphi_dummy=delphi_dummy - 360;
+						phaseDifference=phaseDifference - 360;
 					}
-					else if (delphi_dummy<-180)
+					else if (phaseDifference<-180)
 					{  
-						delphi_dummy=delphi_dummy + 360;
+						phaseDifference=phaseDifference + 360;
 					}   
 
-					angles[index]=delphi_dummy;
+					angles[index]=phaseDifference;
 				}
 					
 					// Reconstruction of the Phasor graphic_controller class
@@ -1327,8 +1327,7 @@ namespace RaltaLia.Instruments.LVPhasor
 				// Label and background colours are reread on every colour change, whichever
 				// setting fired.
 				graph=(Color)LVPhasor.GetApp().Module.ColorSettings[LVPhasorColorModuleSettings.Setting.LabelPhasor].Value;
-				Color fond;
-				fond=(Color)LVPhasor.GetApp().Module.ColorSettings[LVPhasorColorModuleSettings.Setting.BackgroundPhasor].Value;
+				Color fond=(Color)LVPhasor.GetApp().Module.ColorSettings[LVPhasorColorModuleSettings.Setting.BackgroundPhasor].Value;
 
 				graphicPanel.MainPanelcolor=fond;
 				graphicPanel.WestPanelcolor=fond;
@@ -1404,9 +1403,7 @@ namespace RaltaLia.Instruments.LVPhasor
 				int gap;
 
 
-				System.Drawing.Size graph_taille;
-				graph_taille = graphicPanel.Size;
-				width = graph_taille.Width;
+				width = graphicPanel.Size.Width;
 				// Column step is 15% of the width, and the table starts at a left offset of 22.5%
 				// of the width. Example: width 1000 gives xcol1 = 150 and xcol2 = (1000 - 550) / 2
 				// = 225.

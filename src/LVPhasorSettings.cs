@@ -151,8 +151,7 @@ namespace RaltaLia.Instruments.LVPhasor
             IFactory factory = module.AcqFactory;
             IEmsDaiController emsDaiController = (IEmsDaiController)factory.GetMultiInstanceOf(typeof(IEmsDaiController), module9063Index);
 
-            LVEmsGlobal.ErrorType error = emsDaiController.SetStartPhasorAcq(true);
-            return error;
+            return emsDaiController.SetStartPhasorAcq(true);
         }
         
         public LVSetting this[LVPhasorSettings.Setting s]

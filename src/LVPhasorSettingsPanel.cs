@@ -23,16 +23,11 @@ namespace RaltaLia.Instruments.LVPhasor
         {
             this.InitializeComponent();
 
-            if (LVPhasor.GetApp() != null)
-            {
-                LVModule module = LVPhasor.GetApp().Module;
-            }
             // The language provider must be registered for this panel before SetLanguage runs, so
             // that translation can find it.
             LVLanguage.LanguagePropertyProviderHashtable.Add(this, this.languageProvider);
             // Starts in the culture of the creating thread.
             base.SetLanguage(Thread.CurrentThread.CurrentUICulture.Name);
-            return;
         }
 
         public System.Resources.ResourceManager GetRessMgr()
@@ -46,7 +41,6 @@ namespace RaltaLia.Instruments.LVPhasor
         protected void OnSettingsChanged(object sender, EventArgs args)
         {
             base.RefreshGrid();
-            return;
         }
 
         /// <summary>
@@ -69,7 +63,6 @@ namespace RaltaLia.Instruments.LVPhasor
 
         private void LVPhasorSettingsPanel_Load(object sender, EventArgs e)
         {
-            return;
         }
 
         /// <summary>
@@ -82,7 +75,6 @@ namespace RaltaLia.Instruments.LVPhasor
                 this.components.Dispose();
             }
             base.Dispose(disposing);
-            return;
         }
 
         /// <summary>
@@ -100,7 +92,6 @@ namespace RaltaLia.Instruments.LVPhasor
             base.Name = "LVPhasorSettingsPanel";
             this.mHelpProvider.SetShowHelp(this, true);
             this.ResumeLayout(false);
-            return;
         }
     }
 }
