@@ -50,7 +50,7 @@ namespace RaltaLia.Instruments.LVPhasor
             instance = index;
             mMainForm = PhasorModule.ModuleForm;
             module = PhasorModule;
-            PhasorType = base.GetType();
+            PhasorType = GetType();
             mSettings = new LVPhasorAppSettings();
 
             mMainForm.Closed += new EventHandler(OnMainFormClosing);
@@ -111,16 +111,16 @@ namespace RaltaLia.Instruments.LVPhasor
         /// </summary>
         public event InstrumentClosingHandler Closing
         {
-            add { mInstrumentClosingEvt = (InstrumentClosingHandler)System.Delegate.Combine(mInstrumentClosingEvt, value); }
-            remove { mInstrumentClosingEvt = (InstrumentClosingHandler)System.Delegate.Remove(mInstrumentClosingEvt, value); }
+            add { mInstrumentClosingEvt += value; }
+            remove { mInstrumentClosingEvt -= value; }
         }
         /// <summary>
         /// get and set the event to loaded the Phasor
         /// </summary>
         public event InstrumentLoadedHandler Loaded
         {
-            add { mInstrumentLoadedEvt = (InstrumentLoadedHandler)System.Delegate.Combine(mInstrumentLoadedEvt, value); }
-            remove { mInstrumentLoadedEvt = (InstrumentLoadedHandler)System.Delegate.Remove(mInstrumentLoadedEvt, value); }
+            add { mInstrumentLoadedEvt += value; }
+            remove { mInstrumentLoadedEvt -= value; }
         }
 
         /// <summary>
@@ -128,8 +128,8 @@ namespace RaltaLia.Instruments.LVPhasor
         /// </summary>
         public event InstrumentSavingStateHandler SavingState
         {
-            add { mInstrumentSavingStateHandler = (InstrumentSavingStateHandler)System.Delegate.Combine(mInstrumentSavingStateHandler, value); }
-            remove { mInstrumentSavingStateHandler = (InstrumentSavingStateHandler)System.Delegate.Remove(mInstrumentSavingStateHandler, value); }
+            add { mInstrumentSavingStateHandler += value; }
+            remove { mInstrumentSavingStateHandler -= value; }
         }
         #endregion
 

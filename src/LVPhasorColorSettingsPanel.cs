@@ -24,7 +24,7 @@ namespace RaltaLia.Instruments.LVPhasor
             InitializeComponent();
 
             //recherche du parent
-            ((Hashtable)LVLanguage.LanguagePropertyProviderHashtable).Add(this, languageProvider);
+            LVLanguage.LanguagePropertyProviderHashtable.Add(this, languageProvider);
 
             //on met à jour la langue
             SetLanguage(System.Threading.Thread.CurrentThread.CurrentUICulture.Name);

@@ -46,7 +46,7 @@ namespace RaltaLia.Instruments.LVPhasor
             {
                 case "IInstrument":
                     {
-                        o = (LVPhasor)LVApp.GetApp(typeof(LVPhasor));
+                        o = LVApp.GetApp(typeof(LVPhasor));
                         break;
                     }
                 case "IWindowsFormProxy":
